@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 # Stand-in for the Python image analysis service (HandshakeMiddleware/analyseSingleImage),
-# which is not to be had here. It listens on 127.0.0.1:5000 and answers GET and POST in plain
-# text with what it reads from the request: the method, the headers platform, Device,
+# which is not to be had here. It listens on 127.0.0.1:5000 and answers GET and POST in JSON
+# with what it reads from the request: the method, the headers platform, Device,
 # GestureType and Gesture, and the format and size of each image in the body.
 import base64
 import json
@@ -37,14 +37,14 @@ class Handler(BaseHTTPRequestHandler):
             images = [body]
         try:
             found = ", ".join(describe(image) for image in images) or "no image"
-            status, text = 200, "%s %s %s %s Gesture=%s: %s" % (
+            status, reply = 200, {"analysis": "%s %s %s %s Gesture=%s: %s" % (
                 self.command, self.headers["platform"], self.headers["Device"],
-                self.headers["GestureType"], self.headers["Gesture"], found)
+                self.headers["GestureType"], self.headers["Gesture"], found)}
         except ValueError as error:
-            status, text = 415, str(error)
-        data = text.encode()
+            status, reply = 415, {"error": str(error)}
+        data = json.dumps(reply).encode()
         self.send_response(status)
-        self.send_header("Content-Type", "text/plain")
+        self.send_header("Content-Type", "application/json")
         self.send_header("Content-Length", str(len(data)))
         self.end_headers()
         self.wfile.write(data)

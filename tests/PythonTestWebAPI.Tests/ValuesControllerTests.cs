@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Http;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace PythonTestWebAPI.Tests
@@ -62,8 +63,10 @@ namespace PythonTestWebAPI.Tests
         [InlineData("4", "GET ANDROID SM-G925F huptAGain Gesture=False: no image")]
         public async Task RouteAnswersWithTheServiceStatusAndContent(string route, string content)
         {
-            var answer = await Client().GetStringAsync(route);
-            Assert.Equal("{\"StatusCode\":\"200\",\"StatusMessage\":\"OK\",\"Content\":\"" + content + "\"}", answer);
+            var answer = JObject.Parse(await Client().GetStringAsync(route));
+            Assert.Equal("200", (string)answer["StatusCode"]);
+            Assert.Equal("OK", (string)answer["StatusMessage"]);
+            Assert.Equal("{\"analysis\": \"" + content + "\"}", (string)answer["Content"]);
         }
 
         [Fact]

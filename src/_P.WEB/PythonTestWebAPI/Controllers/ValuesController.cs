@@ -25,7 +25,7 @@ namespace PythonTestWebAPI.Controllers
             {
                 var response = AnalyseSingleImage0(device, platform, UserGesture, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
-                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + response.Content + "\"}");
+                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
                 responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 return responseMessage;
             }
@@ -44,7 +44,7 @@ namespace PythonTestWebAPI.Controllers
                 byte[] img = System.Convert.FromBase64String(image);
                 var response = AnalyseSingleImage(device, platform, UserGesture, img, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
-                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + response.Content + "\"}");
+                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
                 responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 return responseMessage;
             }
@@ -63,7 +63,7 @@ namespace PythonTestWebAPI.Controllers
                 byte[] img = System.Convert.FromBase64String(image1);
                 var response = AnalyseVerificationImage(device, platform, UserGesture, "3", img, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
-                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + response.Content + "\"}");
+                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
                 responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 return responseMessage;
             }
@@ -82,7 +82,7 @@ namespace PythonTestWebAPI.Controllers
                 byte[] img = System.Convert.FromBase64String(image1);
                 var response = AnalyseTwoImage(device, platform, UserGesture, "3", image, image1, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
-                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + response.Content + "\"}");
+                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
                 responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 return responseMessage;
             }
@@ -100,7 +100,7 @@ namespace PythonTestWebAPI.Controllers
             {
                 var response = AnalyseSingleImage11(device, platform, UserGesture, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
-                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + response.Content + "\"}");
+                responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
                 responseMessage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 return responseMessage;
             }
