@@ -79,7 +79,6 @@ namespace PythonTestWebAPI.Controllers
         {
             try
             {
-                byte[] img = System.Convert.FromBase64String(image1);
                 var response = AnalyseTwoImage(device, platform, UserGesture, "3", image, image1, url);
                 var responseMessage = new HttpResponseMessage(HttpStatusCode.OK);
                 responseMessage.Content = new StringContent("{\"StatusCode\":\"" + (int)response.StatusCode + "\",\"StatusMessage\":\"" + response.StatusCode.ToString() + "\",\"Content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(response.Content) + "\"}");
